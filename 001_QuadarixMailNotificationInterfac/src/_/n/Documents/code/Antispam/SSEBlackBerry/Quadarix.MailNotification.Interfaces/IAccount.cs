@@ -1,0 +1,7 @@
+namespace Quadarix.MailNotification.Interfaces
+{
+    public interface IAccount
+    {
+        string DisplayName { get;}
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quadarix.MailNotification.Interfaces.Messages
+{
+    public interface IRecipient
+    {
+        string Address { get; set; }
+        string Name { get; set; }
+    }
+}

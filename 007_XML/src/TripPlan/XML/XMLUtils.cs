@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace Quadarix.Shared.XML.CF
+{
+	public static class XMLUtils
+	{
+		public static object DeserializeXmlFromString( string xml, Type objType, Type[] extraTypes )
+		{
+			System.Xml.Serialization.XmlSerializer objSerializer = new System.Xml.Serialization.XmlSerializer( objType, extraTypes );
+			StringReader srFhir = new StringReader( xml );
+			try
+			{
+				object objReturn = objSerializer.Deserialize( srFhir );
+				return objReturn;
+			}
+			finally
+			{
+				srFhir.Close();
+			}
+		}
+
+		public static object DeserializeXmlFromString( string xml, Type objType )
+		{
+			System.Xml.Serialization.XmlSerializer objSerializer = new System.Xml.Serialization.XmlSerializer( objType );
+			StringReader srFhir = new StringReader( xml );
+			try
+			{
+				object objReturn = objSerializer.Deserialize( srFhir );
+				return objReturn;
+			}
+			finally
+			{
+				srFhir.Close();
+			}
+		}
+
+		public static string SerializeXMLToString( object obj )
+		{
+			System.Xml.Serialization.XmlSerializer objserializer = new XmlSerializer( obj.GetType() );
+			StringWriter writer = new StringWriter();
+                        try
+                        {
+			objserializer.Serialize( writer, obj );
+			writer.Flush();
+
+			return writer.ToString();
+                        }
+                        finally
+                        {
+                                writer.Close();
+                        }
+		}
+
+		public static object DeserializeXmlFromFile( string fileName, Type objType, Type[] extraTypes )
+		{
+			XmlSerializer animalSerializer = new XmlSerializer( objType, extraTypes );
+
+			System.IO.TextReader Tr = new StreamReader( fileName );
+			try
+			{
+				object objReturn = animalSerializer.Deserialize( Tr );
+				return objReturn;
+			}
+			finally
+			{
+				Tr.Close();
+			}
+		}
+
+		public static object DeserializeXmlFromFile( string fileName, Type objType )
+		{
+			XmlSerializer animalSerializer = new XmlSerializer( objType );
+
+			System.IO.TextReader Tr = new StreamReader( fileName );
+			try
+			{
+				object objReturn = animalSerializer.Deserialize( Tr );
+				return objReturn;
+			}
+			finally
+			{
+				Tr.Close();
+			}
+		}
+		public static void SerializeXMLToFile( string fileName, object obj )
+		{
+			XmlSerializer animalSerializer = new XmlSerializer( obj.GetType() );
+
+			System.IO.TextWriter Tw = new StreamWriter( fileName );
+			try
+			{
+				animalSerializer.Serialize( Tw, obj );
+			}
+			finally
+			{
+				Tw.Close();
+			}
+		}
+	}
+}
