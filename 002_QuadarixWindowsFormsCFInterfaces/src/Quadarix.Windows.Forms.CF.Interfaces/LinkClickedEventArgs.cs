@@ -2,6 +2,8 @@ using System;
 
 namespace Quadarix.Windows.Forms.CF.Interfaces.Notification
 {
+    public delegate void LinkClickedEventHandler(object sender, LinkClickedArgs e);
+
     public class LinkClickedArgs : EventArgs
     {
         private string _link;

@@ -2,6 +2,8 @@ using System;
 
 namespace Quadarix.Windows.Forms.CF.Interfaces.Notification
 {
+    public delegate void NotificationNavigateClickEventHandler(object sender, NotificationNavigateClickEventArgs e);
+
     /// <summary>
     /// Event Arg of notification navigate
     /// </summary>

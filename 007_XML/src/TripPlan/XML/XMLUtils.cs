@@ -38,7 +38,12 @@ namespace Quadarix.Shared.XML.CF
 
 		public static string SerializeXMLToString( object obj )
 		{
-			System.Xml.Serialization.XmlSerializer objserializer = new XmlSerializer( obj.GetType() );
+			return SerializeXMLToString( obj, new Type[0] );
+		}
+
+		public static string SerializeXMLToString( object obj, Type[] extraTypes )
+		{
+			System.Xml.Serialization.XmlSerializer objserializer = new XmlSerializer( obj.GetType(), extraTypes );
 			StringWriter writer = new StringWriter();
                         try
                         {
@@ -86,7 +91,12 @@ namespace Quadarix.Shared.XML.CF
 		}
 		public static void SerializeXMLToFile( string fileName, object obj )
 		{
-			XmlSerializer animalSerializer = new XmlSerializer( obj.GetType() );
+			SerializeXMLToFile( fileName, obj, new Type[0] );
+		}
+
+		public static void SerializeXMLToFile( string fileName, object obj, Type[] extraTypes )
+		{
+			XmlSerializer animalSerializer = new XmlSerializer( obj.GetType(), extraTypes );
 
 			System.IO.TextWriter Tw = new StreamWriter( fileName );
 			try

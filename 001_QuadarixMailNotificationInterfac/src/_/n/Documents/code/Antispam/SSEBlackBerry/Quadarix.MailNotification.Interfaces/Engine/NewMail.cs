@@ -1,0 +1,6 @@
+using Quadarix.MailNotification.Interfaces.Messages;
+
+namespace Quadarix.MailNotification.Interfaces.Engine
+{
+    public delegate void NewMail(IMailMessage message);
+}
