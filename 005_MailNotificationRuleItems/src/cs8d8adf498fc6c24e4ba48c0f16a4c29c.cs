@@ -20,7 +20,7 @@ namespace Quadarix.MailNotification
       Settings.ValidLicense();
       form.RulesManager = new RulesManager();
       form.DPI = Controller.dpi;
-      form.FormHeaderText = a.l("RABlAGYAaQBuAGUAZAAgAFIAdQBsAGUAcwA=");
+      form.FormHeaderText = StringEncoding.Decode("RABlAGYAaQBuAGUAZAAgAFIAdQBsAGUAcwA=");
       form.RulesManager.LoadRules();
       form.DisplayRules();
       if (form.RulesManager.Rules.Count != 0)
@@ -108,8 +108,8 @@ namespace Quadarix.MailNotification
 
     internal static void CopyRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
     {
-      rule = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
-      rule.Name += a.l("IAAtACAAQwBvAHAAeQA=");
+      rule = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
+      rule.Name += StringEncoding.Decode("IAAtACAAQwBvAHAAeQA=");
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.OK)
       {
@@ -122,7 +122,7 @@ namespace Quadarix.MailNotification
     internal static void EditRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
     {
       Cursor.Current = Cursors.WaitCursor;
-      Quadarix.MailNotification.Interfaces.Rules.Rule backup = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
+      Quadarix.MailNotification.Interfaces.Rules.Rule backup = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
       int index = form.RulesManager.Rules.IndexOf(rule);
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.Cancel)

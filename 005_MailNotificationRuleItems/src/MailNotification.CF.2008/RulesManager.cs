@@ -97,7 +97,7 @@ namespace Quadarix.MailNotification
             Assembly assembly = Assembly.GetCallingAssembly();
             foreach (Type type in assembly.GetTypes())
             {
-                if (TypeInheritsFrom(baseType, type) && VersionSupported(type))
+                if (!type.IsAbstract && TypeInheritsFrom(baseType, type) && VersionSupported(type))
                 {
                     typeList.Add(type);
                 }
@@ -191,7 +191,9 @@ namespace Quadarix.MailNotification
                 Directory.CreateDirectory(rulesFileNameInfo.Directory.FullName);
             }
 
-            XMLUtils.SerializeXMLToFile(rulesFileName, rules);
+            List<Type> ruleItemTypes = new List<Type>(conditions);
+            ruleItemTypes.AddRange(actions);
+            XMLUtils.SerializeXMLToFile(rulesFileName, rules, ruleItemTypes.ToArray());
             if (rulesSaved != null)
             {
                 rulesSaved(null, new EventArgs());

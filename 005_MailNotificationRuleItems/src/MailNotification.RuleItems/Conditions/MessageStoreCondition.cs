@@ -5,8 +5,6 @@ using Quadarix.MailNotification.Interfaces.Rules;
 using Quadarix.MailNotification.Interfaces.Messages;
 using Quadarix.MailNotification.Interfaces;
 using Quadarix.MailNotification.Interfaces.Attributes;
-using Quadarix.MailNotification.Interfaces.Utilities;
-using Quadarix.MailNotification.RuleItems.Utilities;
 using Quadarix.MailNotification.Editors.MessageStore;
 
 namespace Quadarix.MailNotification.RuleItems.Conditions

@@ -188,39 +188,39 @@ namespace Quadarix.MailNotification
             // label1
             // 
             this.label1.Location = new System.Drawing.Point(0, 0);
-            this.label1.Name = "";
+            this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(237, 32);
-            this.label1.Text = "";
+            this.label1.Text = "Debug Settings";
             // 
             // chkLogMessages
             // 
             this.chkLogMessages.Location = new System.Drawing.Point(3, 7);
-            this.chkLogMessages.Name = "";
+            this.chkLogMessages.Name = "chkLogMessages";
             this.chkLogMessages.Size = new System.Drawing.Size(100, 20);
             this.chkLogMessages.TabIndex = 1;
-            this.chkLogMessages.Text = "";
+            this.chkLogMessages.Text = "Log messages";
             this.chkLogMessages.CheckStateChanged += new System.EventHandler(this.chkLogMessages_CheckStateChanged);
             // 
             // label2
             // 
             this.label2.Location = new System.Drawing.Point(3, 30);
-            this.label2.Name = "";
+            this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(134, 20);
-            this.label2.Text = "";
+            this.label2.Text = "Message log folder:";
             // 
             // btnSelectLogPath
             // 
             this.btnSelectLogPath.Location = new System.Drawing.Point(210, 53);
-            this.btnSelectLogPath.Name = "";
+            this.btnSelectLogPath.Name = "btnSelectLogPath";
             this.btnSelectLogPath.Size = new System.Drawing.Size(20, 20);
             this.btnSelectLogPath.TabIndex = 4;
-            this.btnSelectLogPath.Text = "";
+            this.btnSelectLogPath.Text = "...";
             this.btnSelectLogPath.Click += new System.EventHandler(this.btnSelectLogPath_Click);
             // 
             // txtMessageLogPath
             // 
             this.txtMessageLogPath.Location = new System.Drawing.Point(3, 53);
-            this.txtMessageLogPath.Name = "";
+            this.txtMessageLogPath.Name = "txtMessageLogPath";
             this.txtMessageLogPath.ReadOnly = true;
             this.txtMessageLogPath.Size = new System.Drawing.Size(201, 21);
             this.txtMessageLogPath.TabIndex = 5;
@@ -228,45 +228,45 @@ namespace Quadarix.MailNotification
             // btnTestMessage
             // 
             this.btnTestMessage.Location = new System.Drawing.Point(85, 106);
-            this.btnTestMessage.Name = "";
+            this.btnTestMessage.Name = "btnTestMessage";
             this.btnTestMessage.Size = new System.Drawing.Size(98, 20);
             this.btnTestMessage.TabIndex = 8;
-            this.btnTestMessage.Text = "";
+            this.btnTestMessage.Text = "Test Message";
             this.btnTestMessage.Click += new System.EventHandler(this.btnTestMessage_Click);
             // 
             // chkKeepIncompletes
             // 
             this.chkKeepIncompletes.Location = new System.Drawing.Point(3, 80);
-            this.chkKeepIncompletes.Name = "";
+            this.chkKeepIncompletes.Name = "chkKeepIncompletes";
             this.chkKeepIncompletes.Size = new System.Drawing.Size(134, 20);
             this.chkKeepIncompletes.TabIndex = 14;
-            this.chkKeepIncompletes.Text = "";
+            this.chkKeepIncompletes.Text = "Keep incompletes";
             // 
             // btnDelMsg
             // 
             this.btnDelMsg.Location = new System.Drawing.Point(7, 106);
-            this.btnDelMsg.Name = "";
+            this.btnDelMsg.Name = "btnDelMsg";
             this.btnDelMsg.Size = new System.Drawing.Size(72, 20);
             this.btnDelMsg.TabIndex = 15;
-            this.btnDelMsg.Text = "";
+            this.btnDelMsg.Text = "Delete";
             this.btnDelMsg.Click += new System.EventHandler(this.btnDelMsg_Click);
             // 
             // btnProcessMessages
             // 
             this.btnProcessMessages.Location = new System.Drawing.Point(7, 132);
-            this.btnProcessMessages.Name = "";
+            this.btnProcessMessages.Name = "btnProcessMessages";
             this.btnProcessMessages.Size = new System.Drawing.Size(98, 20);
             this.btnProcessMessages.TabIndex = 19;
-            this.btnProcessMessages.Text = "";
+            this.btnProcessMessages.Text = "Process Messages";
             this.btnProcessMessages.Click += new System.EventHandler(this.btnProcessMessages_Click);
             // 
             // btnReplaceRules
             // 
             this.btnReplaceRules.Location = new System.Drawing.Point(122, 132);
-            this.btnReplaceRules.Name = "";
+            this.btnReplaceRules.Name = "btnReplaceRules";
             this.btnReplaceRules.Size = new System.Drawing.Size(98, 20);
             this.btnReplaceRules.TabIndex = 22;
-            this.btnReplaceRules.Text = "";
+            this.btnReplaceRules.Text = "Replace Rules";
             this.btnReplaceRules.Click += new System.EventHandler(this.btnReplaceRules_Click);
             // 
             // tabControl1
@@ -279,7 +279,7 @@ namespace Quadarix.MailNotification
             this.tabControl1.Controls.Add(this.tpMisc);
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.None;
             this.tabControl1.Location = new System.Drawing.Point(0, 35);
-            this.tabControl1.Name = "";
+            this.tabControl1.Name = "tabControl1";
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(237, 233);
             this.tabControl1.TabIndex = 25;
@@ -296,9 +296,9 @@ namespace Quadarix.MailNotification
             this.tpMessages.Controls.Add(this.label2);
             this.tpMessages.Controls.Add(this.chkLogMessages);
             this.tpMessages.Location = new System.Drawing.Point(0, 0);
-            this.tpMessages.Name = "";
+            this.tpMessages.Name = "tpMessages";
             this.tpMessages.Size = new System.Drawing.Size(237, 210);
-            this.tpMessages.Text = "";
+            this.tpMessages.Text = "Messages";
             // 
             // tpLogging
             // 
@@ -308,14 +308,14 @@ namespace Quadarix.MailNotification
             this.tpLogging.Controls.Add(this.label4);
             this.tpLogging.Controls.Add(this.label3);
             this.tpLogging.Location = new System.Drawing.Point(0, 0);
-            this.tpLogging.Name = "";
+            this.tpLogging.Name = "tpLogging";
             this.tpLogging.Size = new System.Drawing.Size(229, 207);
-            this.tpLogging.Text = "";
+            this.tpLogging.Text = "Logging";
             // 
             // txtDebugLogginPath
             // 
             this.txtDebugLogginPath.Location = new System.Drawing.Point(7, 75);
-            this.txtDebugLogginPath.Name = "";
+            this.txtDebugLogginPath.Name = "txtDebugLogginPath";
             this.txtDebugLogginPath.ReadOnly = true;
             this.txtDebugLogginPath.Size = new System.Drawing.Size(197, 21);
             this.txtDebugLogginPath.TabIndex = 4;
@@ -323,16 +323,16 @@ namespace Quadarix.MailNotification
             // btnDebugLoggingPath
             // 
             this.btnDebugLoggingPath.Location = new System.Drawing.Point(210, 75);
-            this.btnDebugLoggingPath.Name = "";
+            this.btnDebugLoggingPath.Name = "btnDebugLoggingPath";
             this.btnDebugLoggingPath.Size = new System.Drawing.Size(20, 20);
             this.btnDebugLoggingPath.TabIndex = 3;
-            this.btnDebugLoggingPath.Text = "";
+            this.btnDebugLoggingPath.Text = "...";
             this.btnDebugLoggingPath.Click += new System.EventHandler(this.btnDebugLoggingPath_Click);
             // 
             // cbxDebugLoggingLevel
             // 
             this.cbxDebugLoggingLevel.Location = new System.Drawing.Point(7, 27);
-            this.cbxDebugLoggingLevel.Name = "";
+            this.cbxDebugLoggingLevel.Name = "cbxDebugLoggingLevel";
             this.cbxDebugLoggingLevel.Size = new System.Drawing.Size(100, 22);
             this.cbxDebugLoggingLevel.TabIndex = 2;
             this.cbxDebugLoggingLevel.SelectedIndexChanged += new System.EventHandler(this.cbxDebugLoggingLevel_SelectedIndexChanged);
@@ -340,32 +340,32 @@ namespace Quadarix.MailNotification
             // label4
             // 
             this.label4.Location = new System.Drawing.Point(7, 4);
-            this.label4.Name = "";
+            this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(100, 20);
-            this.label4.Text = "";
+            this.label4.Text = "Debug level:";
             // 
             // label3
             // 
             this.label3.Location = new System.Drawing.Point(7, 52);
-            this.label3.Name = "";
+            this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(100, 20);
-            this.label3.Text = "";
+            this.label3.Text = "Logging folder:";
             // 
             // tpMisc
             // 
             this.tpMisc.Controls.Add(this.btnCreateNotifications);
             this.tpMisc.Location = new System.Drawing.Point(0, 0);
-            this.tpMisc.Name = "";
+            this.tpMisc.Name = "tpMisc";
             this.tpMisc.Size = new System.Drawing.Size(237, 210);
-            this.tpMisc.Text = "";
+            this.tpMisc.Text = "Misc";
             // 
             // btnCreateNotifications
             // 
             this.btnCreateNotifications.Location = new System.Drawing.Point(7, 7);
-            this.btnCreateNotifications.Name = "";
+            this.btnCreateNotifications.Name = "btnCreateNotifications";
             this.btnCreateNotifications.Size = new System.Drawing.Size(123, 20);
             this.btnCreateNotifications.TabIndex = 0;
-            this.btnCreateNotifications.Text = "";
+            this.btnCreateNotifications.Text = "Create Notifications";
             this.btnCreateNotifications.Click += new System.EventHandler(this.btnCreateNotifications_Click);
             // 
             // DebugSettingsForm
@@ -377,8 +377,8 @@ namespace Quadarix.MailNotification
             this.Controls.Add(this.tabControl1);
             this.Controls.Add(this.label1);
             this.Menu = this.mainMenu1;
-            this.Name = "";
-            this.Text = "";
+            this.Name = "DebugSettingsForm";
+            this.Text = "Debug Settings";
             this.tabControl1.ResumeLayout(false);
             this.tpMessages.ResumeLayout(false);
             this.tpLogging.ResumeLayout(false);

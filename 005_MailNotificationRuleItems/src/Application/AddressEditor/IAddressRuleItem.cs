@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Quadarix.MailNotification.Editors.Address
+{
+    public interface IAddressRuleItem
+    {
+        List<string> Addresses { get; set; }
+    }
+}

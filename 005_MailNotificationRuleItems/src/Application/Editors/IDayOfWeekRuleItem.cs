@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Quadarix.MailNotification.Editors.DayOfWeek
+{
+    public interface IDayOfWeekRuleItem
+    {
+        List<System.DayOfWeek> ValidDays { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Quadarix.MailNotification.Editors.SearchText
+{
+    public interface ISearchTextRuleItem
+    {
+        List<string> Words { get; set; }
+    }
+}
