@@ -5,6 +5,10 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Quadarix.MailNotification;
+using Quadarix.MailNotification.Interfaces;
+using Quadarix.MailNotification.Interfaces.Attributes;
+using Quadarix.MailNotification.Interfaces.Rules;
+using Action = System.Action;
 using Rule = Quadarix.MailNotification.Interfaces.Rules.Rule;
 using Quadarix.MailNotification.RuleItems.Actions;
 using Quadarix.MailNotification.RuleItems.Conditions;
@@ -54,12 +58,9 @@ namespace MailNotification.Tests
 
         public void Dispose()
         {
-            foreach (Form form in OpenForms())
+            while (Notifications().Count != 0)
             {
-                if (form is NotificationForm)
-                {
-                    Find<Button>(form, "btnLeftKey").PerformClick();
-                }
+                Click(Notifications()[0], "btnLeftKey");
             }
         }
 
@@ -129,6 +130,49 @@ namespace MailNotification.Tests
             return (T)control.Controls.Find(name, true)[0];
         }
 
+        protected static void Click(Control form, string buttonName)
+        {
+            Find<Button>(form, buttonName).PerformClick();
+        }
+
+        protected static MenuItem FindMenuItem(Form form, string text)
+        {
+            foreach (MenuItem menu in form.Menu.MenuItems)
+            {
+                foreach (MenuItem item in menu.MenuItems)
+                {
+                    if (item.Text == text)
+                    {
+                        return item;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Edits the item with the editor that its EditorAttribute names, as the rule wizard does.</summary>
+        protected static void Edit(BaseRuleItem item)
+        {
+            EditorAttribute attribute = (EditorAttribute)item.GetType().GetCustomAttributes(typeof(EditorAttribute), true)[0];
+            RuleEditor editor = (RuleEditor)Activator.CreateInstance(attribute.Type);
+            editor.Parameters = attribute.Parameters;
+            editor.RuleItem = item;
+            editor.Execute(RulesEngine.factory);
+        }
+
+        protected static void SetSetting(string name, string value)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Quadarix\MailNotification"))
+            {
+                key.SetValue(name, value);
+            }
+        }
+
+        protected static string ItemText(BaseRuleItem item)
+        {
+            return MailNotificationUtils.GetItemText(item);
+        }
+
         protected static void SaveRules(params Rule[] rules)
         {
             RulesManager rulesManager = new RulesManager();
@@ -147,13 +191,19 @@ namespace MailNotification.Tests
             return rule;
         }
 
-        /// <summary>Drops an e-mail from Anna into the store's Inbox, written whole before it lands.</summary>
+        /// <summary>Drops an e-mail from Anna into the store's Inbox.</summary>
         protected static void Deliver(string fileName, string subject, string body)
         {
-            string temporary = Path.Combine(Store, fileName);
-            File.WriteAllText(temporary, "<EmailMessage><From><Address>anna@example.com</Address><Name>Anna Smith</Name></From>" +
+            DeliverXml(fileName, "<EmailMessage><From><Address>anna@example.com</Address><Name>Anna Smith</Name></From>" +
                 "<To><Recipient><Address>me@example.com</Address></Recipient></To><Subject>" + subject + "</Subject><BodyText>" + body +
                 "</BodyText><Account><Name>Work</Name></Account><Importance>High</Importance></EmailMessage>");
+        }
+
+        /// <summary>Drops a message into the store's Inbox, written whole before it lands.</summary>
+        protected static void DeliverXml(string fileName, string xml)
+        {
+            string temporary = Path.Combine(Store, fileName);
+            File.WriteAllText(temporary, xml);
             File.Move(temporary, Path.Combine(Path.Combine(Store, "Inbox"), fileName));
         }
 
