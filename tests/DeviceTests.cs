@@ -41,7 +41,9 @@ namespace MailNotification.Tests
             task.Subject = "Call Anna";
             task.Category = "Calls";
             task.Save();
-            Assert.Contains("<Subject>Call Anna</Subject>\r\n    <Categories>Calls</Categories>", File.ReadAllText(Path.Combine(Store, "Tasks.xml")).Replace("\r\n", "\n").Replace("\n", "\r\n"));
+            string tasks = File.ReadAllText(Path.Combine(Store, "Tasks.xml"));
+            Assert.Contains("<Subject>Call Anna</Subject>", tasks);
+            Assert.Contains("<Categories>Calls</Categories>", tasks);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace MailNotification.Tests
             Run(delegate
             {
                 Edit(item);
-                Assert.Equal("with urgent or invoice in the body", ItemText(item));
+                Assert.Equal("with urgent or invoice in the body", MailNotificationUtils.GetItemText(item));
                 Assert.True(item.ValidateItem());
                 Edit(item);
             });
@@ -49,7 +49,7 @@ namespace MailNotification.Tests
             Run(delegate { Edit(item); Edit(item); });
             Assert.Equal(TimeSpan.FromHours(6), item.EndTime.TimeOfDay);
             Assert.True(item.ValidateItem());
-            Assert.Equal("between " + item.StartTime.ToShortTimeString() + " and " + item.EndTime.ToShortTimeString() + " times", ItemText(item));
+            Assert.Equal("between " + item.StartTime.ToShortTimeString() + " and " + item.EndTime.ToShortTimeString() + " times", MailNotificationUtils.GetItemText(item));
         }
 
         [Fact]
@@ -87,9 +87,9 @@ namespace MailNotification.Tests
                 Click(form, "btnOK");
             });
             Run(delegate { Edit(days); Edit(days); Edit(importance); Edit(accounts); });
-            Assert.Equal("On Monday, Friday", ItemText(days));
-            Assert.Equal("marked as High", ItemText(importance));
-            Assert.Equal("specified Home or SMS", ItemText(accounts));
+            Assert.Equal("On Monday, Friday", MailNotificationUtils.GetItemText(days));
+            Assert.Equal("marked as High", MailNotificationUtils.GetItemText(importance));
+            Assert.Equal("specified Home or SMS", MailNotificationUtils.GetItemText(accounts));
         }
 
         private static object[] ToArray(System.Collections.ICollection items)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using Quadarix.MailNotification;
 using Quadarix.MailNotification.Interfaces.Messages;
 using Quadarix.MailNotification.Interfaces.Rules;
@@ -24,14 +25,14 @@ namespace MailNotification.Tests
                 Deliver("2.xml", "Lunch?", "");
                 Deliver("3.xml", "Coffee?", "");
                 Deliver("4.xml", "lunch at one", "");
-                Pump(delegate { return Notifications().Count == 1 && Find<System.Windows.Forms.Button>(Notifications()[0], "btnRightKey").Text == "Next (2/2)"; });
-                System.Windows.Forms.Form notification = Notifications()[0];
-                Assert.Contains("lunch at one", Find<System.Windows.Forms.Label>(notification, "lblText").Text);
+                Pump(delegate { return Notifications().Count == 1 && Find<Button>(Notifications()[0], "btnRightKey").Text == "Next (2/2)"; });
+                Form notification = Notifications()[0];
+                Assert.Contains("lunch at one", Find<Label>(notification, "lblText").Text);
                 Click(notification, "btnRightKey");
-                Assert.Contains("Lunch?", Find<System.Windows.Forms.Label>(notification, "lblText").Text);
+                Assert.Contains("Lunch?", Find<Label>(notification, "lblText").Text);
                 Click(notification, "btnLeftKey");
-                Assert.Contains("lunch at one", Find<System.Windows.Forms.Label>(notification, "lblText").Text);
-                Assert.False(Find<System.Windows.Forms.Button>(notification, "btnRightKey").Visible);
+                Assert.Contains("lunch at one", Find<Label>(notification, "lblText").Text);
+                Assert.False(Find<Button>(notification, "btnRightKey").Visible);
                 Click(notification, "btnLeftKey");
                 Assert.Empty(Notifications());
             }

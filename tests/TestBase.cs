@@ -168,11 +168,6 @@ namespace MailNotification.Tests
             }
         }
 
-        protected static string ItemText(BaseRuleItem item)
-        {
-            return MailNotificationUtils.GetItemText(item);
-        }
-
         protected static void SaveRules(params Rule[] rules)
         {
             RulesManager rulesManager = new RulesManager();

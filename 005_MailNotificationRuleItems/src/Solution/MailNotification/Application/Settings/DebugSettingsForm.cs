@@ -373,6 +373,7 @@ namespace Quadarix.MailNotification
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
+            this.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 7F);
             this.ClientSize = new System.Drawing.Size(240, 268);
             this.Controls.Add(this.tabControl1);
             this.Controls.Add(this.label1);
