@@ -21,11 +21,29 @@ namespace MailNotification.Tests
                 Assert.Equal(LogFolder, view.LogMessagePath);
                 Assert.Equal(DebugLevel.Warnings, view.DebugLevel);
                 Assert.False(view.LogMessages);
+                form.Show();
                 Find<CheckBox>(form, "chkLogMessages").CheckState = CheckState.Checked;
                 Find<ComboBox>(form, "cbxDebugLoggingLevel").SelectedIndex = 3;
+                Answer<Form>(delegate(Form dialog)
+                {
+                    foreach (Control control in dialog.Controls)
+                    {
+                        if (control is TreeView)
+                        {
+                            ((TreeView)control).SelectedNode = ((TreeView)control).Nodes[0].Nodes[0];
+                        }
+                    }
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+                Run(delegate { Click(form, "btnSelectLogPath"); });
             }
-            Assert.True(Settings.LogMessages);
-            Assert.Equal(DebugLevel.Trace, Settings.DebugLevel);
+            using (Form form = FormManager.GetForm(typeof(DebugSettingsForm)))
+            {
+                IDebugSettingsView view = (IDebugSettingsView)form;
+                Assert.True(view.LogMessages);
+                Assert.Equal(DebugLevel.Trace, view.DebugLevel);
+                Assert.Equal(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), view.LogMessagePath);
+            }
         }
 
         [Fact]
