@@ -70,7 +70,7 @@ namespace InTheHand.WindowsMobile.PocketOutlook
             }
             finally
             {
-                this.timer.Enabled = this.seenFiles != null;
+                this.timer.Enabled = this.seenFiles != null; // stays off once a handler disposed the session
             }
         }
 

@@ -43,16 +43,14 @@ namespace Quadarix.MailNotification.Editors
         internal static List<object> Edit(string caption, IEnumerable items, bool singleChoice, IEnumerable checkedItems)
         {
             CheckedListForm form = (CheckedListForm)FormManager.GetForm(typeof(CheckedListForm), new object[] { caption, items, singleChoice });
-            List<object> ticked = new List<object>();
+            List<object> ticked = null;
             foreach (object item in checkedItems)
             {
-                ticked.Add(item);
+                if (form.clbItems.Items.Contains(item))
+                {
+                    form.clbItems.SetItemChecked(form.clbItems.Items.IndexOf(item), true);
+                }
             }
-            for (int i = 0; i < form.clbItems.Items.Count; i++)
-            {
-                form.clbItems.SetItemChecked(i, ticked.Contains(form.clbItems.Items[i]));
-            }
-            ticked = null;
             if (FormManager.ShowForm(form) == DialogResult.OK)
             {
                 ticked = new List<object>();
