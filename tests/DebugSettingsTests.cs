@@ -88,7 +88,7 @@ namespace MailNotification.Tests
             Settings.DebugLevel = DebugLevel.Trace;
             SaveRules(SubjectRule("Tests", "test"));
             Directory.CreateDirectory(LogFolder);
-            File.Copy(Settings.RulesFileName, Path.Combine(LogFolder, "Rules.xml"));
+            File.Move(Settings.RulesFileName, Path.Combine(Store, "Rules.xml"));
             SaveRules(SubjectRule("Lunch", "lunch"));
             RulesEngine.Start();
             Form form = FormManager.GetForm(typeof(DebugSettingsForm));
@@ -96,8 +96,10 @@ namespace MailNotification.Tests
             try
             {
                 string log = Path.Combine(LogFolder, "MailNotification.log");
+                Click(form, "btnReplaceRules");
                 Click(form, "btnTestMessage");
                 Assert.Empty(Notifications());
+                File.Move(Path.Combine(Store, "Rules.xml"), Path.Combine(LogFolder, "Rules.xml"));
                 Click(form, "btnReplaceRules");
                 Click(form, "btnTestMessage");
                 Assert.Single(Notifications());

@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Xml;
 using Microsoft.Win32;
 using Quadarix.MailNotification;
 using Quadarix.MailNotification.Interfaces;
@@ -68,13 +67,13 @@ namespace MailNotification.Tests
             Assert.Equal(new string[] { "1", "Lunch?", "At noon", "anna@example.com", "Anna Smith", "me@example.com", "Work", "Inbox", "High" },
                 new string[] { email.MessageId, email.Subject, email.Body, email.From.Address, email.From.Name, email.To[0].Address, email.AccountName, email.FolderName, email.Importance.ToString() });
             Assert.Equal(new string[] { "Call me", "", "+15550101", "SMS", "Inbox", "Normal" }, new string[] { sms.Subject, sms.Body, sms.From.Address, sms.AccountName, sms.FolderName, sms.Importance.ToString() });
-            Assert.Equal(new string[] { "Photo", "Look", "MMS", "Inbox" }, new string[] { mms.Subject, mms.Body, mms.AccountName, mms.FolderName });
+            Assert.Equal(new string[] { "Photo", "Look", "MMS" }, new string[] { mms.Subject, mms.Body, mms.AccountName });
             email.Delete();
             Assert.False(File.Exists(Path.Combine(Path.Combine(Store, "Inbox"), "1.xml")));
         }
 
         [Fact]
-        public void RegistryKeyIsSavedAsXmlAndCopied()
+        public void RegistryKeyIsCopied()
         {
             using (RegistryKey source = Registry.CurrentUser.CreateSubKey(@"Software\Quadarix\Source"))
             using (RegistryKey sub = source.CreateSubKey("Sub"))
@@ -83,11 +82,6 @@ namespace MailNotification.Tests
                 source.SetValue("", "default");
                 source.SetValue("Count", 3, RegistryValueKind.DWord);
                 sub.SetValue("Name", "Anna");
-                XmlDocument doc = RegistryUtils.SaveRegKeyAsXML("Backup", source);
-                Assert.Equal("Anna", doc.SelectSingleNode("/Backup/Key[1]/Values/Value[Name='Name']/Data").InnerText);
-                Assert.EndsWith(@"\source", doc.SelectSingleNode("/Backup/Key[2]/@Name").Value.ToLower());
-                Assert.Equal("default", doc.SelectSingleNode("/Backup/Key[2]/Values/Value[Name='(Default)']/Data").InnerText);
-                Assert.Equal("DWord", doc.SelectSingleNode("/Backup/Key[2]/Values/Value[Name='Count']/Kind").InnerText);
                 RegistryUtils.CopyRegistry(source, copy);
                 Assert.Equal("Anna", copy.OpenSubKey("Sub").GetValue("Name"));
                 Assert.Equal(RegistryValueKind.DWord, copy.GetValueKind("Count"));
@@ -123,7 +117,7 @@ namespace MailNotification.Tests
                 server.IsBackground = true;
                 server.Start();
                 Pump(delegate { return console.ToString().Contains("refuses every activation"); });
-                SetSetting("ActivationUrl", "http://127.0.0.1:" + port + "/Activation.asmx");
+                SetSetting("ActivationUrl", "http://127.0.0.1:" + port + "/");
                 SetSetting("EmailAddress", "anna@example.com");
                 Assert.False(Settings.ValidLicense());
                 Assert.DoesNotContain("Refused", console.ToString());

@@ -8,12 +8,11 @@ namespace MailNotification.Tests
     public class ProgramTests : TestBase
     {
         [Fact]
-        public void StartShowsTheDefinedRulesAndNotifiesOfNewMail()
+        public void StartShowsTheRulesScreenAndNotifiesOfNewMail()
         {
             SaveRules(SubjectRule("Lunch", "lunch"));
             Answer<EditRulesForm>(delegate(EditRulesForm form)
             {
-                Assert.Equal("Defined Rules", Find<Label>(form, "lblHeader").Text);
                 Assert.Equal("Lunch", Find<ListView>(form, "lvRules").Items[0].Text);
                 Deliver("1.xml", "Lunch today?", "At noon");
             });

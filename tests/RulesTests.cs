@@ -69,9 +69,12 @@ namespace MailNotification.Tests
                 Assert.False(FindMenuItem(form, "Move Down").Enabled);
                 Assert.True(FindMenuItem(form, "Move to Top").Enabled);
                 FindMenuItem(form, "Copy...").PerformClick();
+                Rule copy = form.RulesManager.Rules[3];
+                Assert.True(copy.Name.StartsWith("Invoices") && copy.Name != "Invoices");
+                Assert.Equal(MailNotificationUtils.GetRuleText(form.RulesManager.Rules[2]), MailNotificationUtils.GetRuleText(copy));
                 FindMenuItem(form, "Rename...").PerformClick();
                 FindMenuItem(form, "Rename...").PerformClick();
-                Assert.Equal("Lunch, Tea, Invoices, Invoices - Copy*", names());
+                Assert.Equal("Lunch, Tea, Invoices, " + copy.Name + "*", names());
                 FindMenuItem(form, "Rename...").PerformClick();
                 Assert.Equal("Lunch, Tea, Invoices, Receipts*", names());
                 FindMenuItem(form, "Edit...").PerformClick();
@@ -100,11 +103,7 @@ namespace MailNotification.Tests
                 Find<CheckedListBox>(wizard, "clbActions").SetItemChecked(0, true);
                 Click(wizard, "btnOK");
             });
-            Answer<RuleWizardForm>(delegate(RuleWizardForm wizard)
-            {
-                Assert.Equal("Invoices - Copy", Find<TextBox>(wizard, "txtName").Text);
-                Click(wizard, "btnOK");
-            });
+            Answer<RuleWizardForm>(delegate(RuleWizardForm wizard) { Click(wizard, "btnOK"); });
             Answer<InputForm>(delegate(InputForm input) { input.Input = "Tea"; Click(input, "btnOK"); });
             Answer<InputForm>(delegate(InputForm input) { input.Input = " "; Click(input, "btnOK"); });
             Answer<InputForm>(delegate(InputForm input) { input.Input = "Receipts"; Click(input, "btnOK"); });

@@ -7,7 +7,7 @@ using Quadarix.Windows.Forms.CF;
 namespace Quadarix.MailNotification
 {
     /// <summary>
-    /// The Defined Rules screen: the rules with their Enabled check boxes, the selected rule's text, and the commands
+    /// The rules screen: the rules with their Enabled check boxes, the selected rule's text, and the commands
     /// </summary>
     public class EditRulesForm : Form, IEditRulesView
     {

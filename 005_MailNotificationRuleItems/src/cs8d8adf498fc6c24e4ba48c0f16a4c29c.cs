@@ -20,7 +20,7 @@ namespace Quadarix.MailNotification
       Settings.ValidLicense();
       form.RulesManager = new RulesManager();
       form.DPI = Controller.dpi;
-      form.FormHeaderText = StringEncoding.Decode("RABlAGYAaQBuAGUAZAAgAFIAdQBsAGUAcwA=");
+      form.FormHeaderText = a.l("RABlAGYAaQBuAGUAZAAgAFIAdQBsAGUAcwA=");
       form.RulesManager.LoadRules();
       form.DisplayRules();
       if (form.RulesManager.Rules.Count != 0)
@@ -109,7 +109,7 @@ namespace Quadarix.MailNotification
     internal static void CopyRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
     {
       rule = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
-      rule.Name += StringEncoding.Decode("IAAtACAAQwBvAHAAeQA=");
+      rule.Name += a.l("IAAtACAAQwBvAHAAeQA=");
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.OK)
       {

@@ -5,7 +5,7 @@ using Quadarix.MailNotification.Wrappers.InTheHand;
 namespace Quadarix.MailNotification
 {
     /// <summary>
-    /// Starts the rules engine on the device's store and shows the Defined Rules screen
+    /// Starts the rules engine on the device's store and shows the rules screen (EditRulesForm)
     /// </summary>
     internal static class Controller
     {

@@ -9,7 +9,7 @@ namespace Quadarix.Shared.Registry.CF
         {
             XmlDocument doc = new XmlDocument();
 
-            doc.LoadXml(string.Format(LegacyHelpers.DecodeBase64Unicode("PAB7ADAAfQAgAC8APgA="), rootNodeName));
+            doc.LoadXml(LegacyHelpers.DecodeBase64Unicode(""));
 
             XmlNode rootNode = doc.DocumentElement;
 
@@ -25,27 +25,27 @@ namespace Quadarix.Shared.Registry.CF
                 SaveRegKeyAsXML(doc, rootNode, subKey.OpenSubKey(name));
             }
 
-            XmlNode regKey = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode("SwBlAHkA"));
+            XmlNode regKey = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode(""));
             rootNode.AppendChild(regKey);
 
-            XmlAttribute xmlAttribute = doc.CreateAttribute(LegacyHelpers.DecodeBase64Unicode("TgBhAG0AZQA="));
+            XmlAttribute xmlAttribute = doc.CreateAttribute(LegacyHelpers.DecodeBase64Unicode(""));
             xmlAttribute.Value = subKey.Name;
             regKey.Attributes.Append(xmlAttribute);
 
-            XmlNode regValues = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode("VgBhAGwAdQBlAHMA"));
+            XmlNode regValues = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode(""));
             regKey.AppendChild(regValues);
 
             foreach (string valueName in subKey.GetValueNames())
             {
-                XmlNode curValue = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode("VgBhAGwAdQBlAA=="));
+                XmlNode curValue = doc.CreateElement(LegacyHelpers.DecodeBase64Unicode(""));
                 regValues.AppendChild(curValue);
 
-                string name = string.IsNullOrEmpty(valueName) ? LegacyHelpers.DecodeBase64Unicode("KABEAGUAZgBhAHUAbAB0ACkA") : valueName;
+                string name = string.IsNullOrEmpty(valueName) ? LegacyHelpers.DecodeBase64Unicode("") : valueName;
                 string value = subKey.GetValue(valueName).ToString();
 
                 AddNameValueNode(doc, curValue, LegacyHelpers.DecodeBase64Unicode("TgBhAG0AZQA="), name);
                 AddNameValueNode(doc, curValue, LegacyHelpers.DecodeBase64Unicode("SwBpAG4AZAA="), subKey.GetValueKind(valueName).ToString());
-                AddNameValueNode(doc, curValue, LegacyHelpers.DecodeBase64Unicode("RABhAHQAYQA="), value);
+                AddNameValueNode(doc, curValue, LegacyHelpers.DecodeBase64Unicode(""), value);
             }
         }
 

@@ -93,12 +93,16 @@ namespace Quadarix.MailNotification
         }
 
         /// <summary>
-        /// Puts the Rules.xml of the message log folder in place of the rules, and has the engine use them
+        /// Puts the Rules.xml of the message log folder, if there is one, in place of the rules, and has the engine use them
         /// </summary>
         internal void ReplaceRules()
         {
-            File.Copy(Path.Combine(Settings.LogMessagePath, "Rules.xml"), Settings.RulesFileName, true);
-            RulesEngine.LoadRules();
+            string fileName = Path.Combine(Settings.LogMessagePath, "Rules.xml");
+            if (File.Exists(fileName))
+            {
+                File.Copy(fileName, Settings.RulesFileName, true);
+                RulesEngine.LoadRules();
+            }
         }
 
         internal void CreateNotificaitons()
