@@ -109,12 +109,15 @@ namespace MailNotification.Tests
                 Assert.Equal("From", form.AddressField);
                 DataView contacts = (DataView)Find<DataGrid>(form, "dgContacts").DataSource;
                 Assert.Equal(3, contacts.Count);
-                Find<TextBox>(form, "txtFilter").Text = "o'b";
+                TextBox filter = Find<TextBox>(form, "txtFilter");
+                filter.Focus();
+                filter.Text = "o'b";
+                Assert.True(filter.Focused);
                 Assert.Equal("bob@example.com", contacts[0]["E-mail/Phone"]);
                 Assert.Single(contacts);
-                Find<TextBox>(form, "txtFilter").Text = "*";
+                filter.Text = "*";
                 Assert.Empty(contacts);
-                Find<TextBox>(form, "txtFilter").Text = "ANNA";
+                filter.Text = "ANNA";
                 Find<DataGrid>(form, "dgContacts").CurrentRowIndex = 1;
                 Click(form, "btnAdd");
                 Click(form, "btnOK");

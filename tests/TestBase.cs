@@ -66,6 +66,10 @@ namespace MailNotification.Tests
 
         private static void OnIdle(object sender, EventArgs e)
         {
+            if (failure != null)
+            {
+                Fail(failure);
+            }
             if (steps.Count == 0)
             {
                 return;

@@ -43,7 +43,10 @@ namespace Quadarix.MailNotification.Editors.Address
 
         private void txtFilter_TextChanged(object sender, EventArgs e)
         {
+            int caret = this.txtFilter.SelectionStart;
             this.controller.Filter(this.txtFilter.Text);
+            this.txtFilter.Focus();
+            this.txtFilter.SelectionStart = caret;
         }
 
         /// <summary>
