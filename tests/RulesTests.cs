@@ -46,7 +46,7 @@ namespace MailNotification.Tests
         }
 
         [Fact]
-        public void DefinedRulesScreenEditsTheRulesAndSavesThemOnClose()
+        public void RulesScreenEditsTheRulesAndSavesThemOnClose()
         {
             SaveRules(SubjectRule("Lunch", "lunch"), SubjectRule("Tea", "tea"));
             Answer<EditRulesForm>(delegate(EditRulesForm form)
