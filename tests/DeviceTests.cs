@@ -94,11 +94,18 @@ namespace MailNotification.Tests
             System.Type[] types = { typeof(SubjectContainsWord), typeof(DisplayNotificationAction) };
             Rule rule = SubjectRule("Lunch", "lunch", "tea");
             string file = Path.Combine(Store, "Rule.xml");
-            XMLUtils.SerializeXMLToFile(file, XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, types), typeof(Rule), types), types);
-            Assert.Equal("with lunch or tea in the subject\r\ndisplay a notification\r\n".Replace("\r\n", System.Environment.NewLine),
-                MailNotificationUtils.GetRuleText((Rule)XMLUtils.DeserializeXmlFromFile(file, typeof(Rule), types)));
-            XMLUtils.SerializeXMLToFile(file, new List<string> { "a", "b" });
-            Assert.Equal(new List<string> { "a", "b" }, XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(XMLUtils.DeserializeXmlFromFile(file, typeof(List<string>))), typeof(List<string>)));
+            int[] loaded = new int[2];
+            for (int pass = 0; pass < 2; pass++)
+            {
+                XMLUtils.SerializeXMLToFile(file, XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, types), typeof(Rule), types), types);
+                Assert.Equal("with lunch or tea in the subject\r\ndisplay a notification\r\n".Replace("\r\n", System.Environment.NewLine),
+                    MailNotificationUtils.GetRuleText((Rule)XMLUtils.DeserializeXmlFromFile(file, typeof(Rule), types)));
+                XMLUtils.SerializeXMLToFile(file, new List<string> { "a", "b" });
+                Assert.Equal(new List<string> { "a", "b" }, XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(XMLUtils.DeserializeXmlFromFile(file, typeof(List<string>))), typeof(List<string>)));
+                loaded[pass] = System.AppDomain.CurrentDomain.GetAssemblies().Length;
+            }
+            // Serializing the same types again loads no new serializer assembly.
+            Assert.Equal(loaded[0], loaded[1]);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -6,9 +7,29 @@ namespace Quadarix.Shared.XML.CF
 {
 	public static class XMLUtils
 	{
+		// A serializer made with extra types loads a new assembly each time, so one is kept per set of types.
+		private static readonly Dictionary<string, XmlSerializer> serializers = new Dictionary<string, XmlSerializer>();
+
+		private static XmlSerializer GetSerializer( Type objType, Type[] extraTypes )
+		{
+			string key = objType.AssemblyQualifiedName;
+			foreach ( Type extraType in extraTypes ?? Type.EmptyTypes )
+				key += "|" + extraType.AssemblyQualifiedName;
+			lock ( serializers )
+			{
+				XmlSerializer serializer;
+				if ( !serializers.TryGetValue( key, out serializer ) )
+				{
+					serializer = new XmlSerializer( objType, extraTypes );
+					serializers.Add( key, serializer );
+				}
+				return serializer;
+			}
+		}
+
 		public static object DeserializeXmlFromString( string xml, Type objType, Type[] extraTypes )
 		{
-			System.Xml.Serialization.XmlSerializer objSerializer = new System.Xml.Serialization.XmlSerializer( objType, extraTypes );
+			System.Xml.Serialization.XmlSerializer objSerializer = GetSerializer( objType, extraTypes );
 			StringReader srFhir = new StringReader( xml );
 			try
 			{
@@ -43,7 +64,7 @@ namespace Quadarix.Shared.XML.CF
 
 		public static string SerializeXMLToString( object obj, Type[] extraTypes )
 		{
-			System.Xml.Serialization.XmlSerializer objserializer = new XmlSerializer( obj.GetType(), extraTypes );
+			System.Xml.Serialization.XmlSerializer objserializer = GetSerializer( obj.GetType(), extraTypes );
 			StringWriter writer = new StringWriter();
                         try
                         {
@@ -60,7 +81,7 @@ namespace Quadarix.Shared.XML.CF
 
 		public static object DeserializeXmlFromFile( string fileName, Type objType, Type[] extraTypes )
 		{
-			XmlSerializer animalSerializer = new XmlSerializer( objType, extraTypes );
+			XmlSerializer animalSerializer = GetSerializer( objType, extraTypes );
 
 			System.IO.TextReader Tr = new StreamReader( fileName );
 			try
@@ -96,7 +117,7 @@ namespace Quadarix.Shared.XML.CF
 
 		public static void SerializeXMLToFile( string fileName, object obj, Type[] extraTypes )
 		{
-			XmlSerializer animalSerializer = new XmlSerializer( obj.GetType(), extraTypes );
+			XmlSerializer animalSerializer = GetSerializer( obj.GetType(), extraTypes );
 
 			System.IO.TextWriter Tw = new StreamWriter( fileName );
 			try
