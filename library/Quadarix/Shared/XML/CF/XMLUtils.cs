@@ -29,46 +29,44 @@ namespace Quadarix.Shared.XML.CF
 
 		public static object DeserializeXmlFromString( string xml, Type objType, Type[] extraTypes )
 		{
-			System.Xml.Serialization.XmlSerializer objSerializer = GetSerializer( objType, extraTypes );
-			StringReader srFhir = new StringReader( xml );
+			XmlSerializer serializer = GetSerializer( objType, extraTypes );
+			StringReader reader = new StringReader( xml );
 			try
 			{
-				object objReturn = objSerializer.Deserialize( srFhir );
-				return objReturn;
+				return serializer.Deserialize( reader );
 			}
 			finally
 			{
-				srFhir.Close();
+				reader.Close();
 			}
 		}
 
 		public static object DeserializeXmlFromString( string xml, Type objType )
 		{
-			System.Xml.Serialization.XmlSerializer objSerializer = new System.Xml.Serialization.XmlSerializer( objType );
-			StringReader srFhir = new StringReader( xml );
+			XmlSerializer serializer = new XmlSerializer( objType );
+			StringReader reader = new StringReader( xml );
 			try
 			{
-				object objReturn = objSerializer.Deserialize( srFhir );
-				return objReturn;
+				return serializer.Deserialize( reader );
 			}
 			finally
 			{
-				srFhir.Close();
+				reader.Close();
 			}
 		}
 
 		public static string SerializeXMLToString( object obj )
 		{
-			return SerializeXMLToString( obj, new Type[0] );
+			return SerializeXMLToString( obj, Type.EmptyTypes );
 		}
 
 		public static string SerializeXMLToString( object obj, Type[] extraTypes )
 		{
-			System.Xml.Serialization.XmlSerializer objserializer = GetSerializer( obj.GetType(), extraTypes );
+			XmlSerializer serializer = GetSerializer( obj.GetType(), extraTypes );
 			StringWriter writer = new StringWriter();
                         try
                         {
-			objserializer.Serialize( writer, obj );
+			serializer.Serialize( writer, obj );
 			writer.Flush();
 
 			return writer.ToString();
@@ -81,52 +79,50 @@ namespace Quadarix.Shared.XML.CF
 
 		public static object DeserializeXmlFromFile( string fileName, Type objType, Type[] extraTypes )
 		{
-			XmlSerializer animalSerializer = GetSerializer( objType, extraTypes );
+			XmlSerializer serializer = GetSerializer( objType, extraTypes );
 
-			System.IO.TextReader Tr = new StreamReader( fileName );
+			System.IO.TextReader reader = new StreamReader( fileName );
 			try
 			{
-				object objReturn = animalSerializer.Deserialize( Tr );
-				return objReturn;
+				return serializer.Deserialize( reader );
 			}
 			finally
 			{
-				Tr.Close();
+				reader.Close();
 			}
 		}
 
 		public static object DeserializeXmlFromFile( string fileName, Type objType )
 		{
-			XmlSerializer animalSerializer = new XmlSerializer( objType );
+			XmlSerializer serializer = new XmlSerializer( objType );
 
-			System.IO.TextReader Tr = new StreamReader( fileName );
+			System.IO.TextReader reader = new StreamReader( fileName );
 			try
 			{
-				object objReturn = animalSerializer.Deserialize( Tr );
-				return objReturn;
+				return serializer.Deserialize( reader );
 			}
 			finally
 			{
-				Tr.Close();
+				reader.Close();
 			}
 		}
 		public static void SerializeXMLToFile( string fileName, object obj )
 		{
-			SerializeXMLToFile( fileName, obj, new Type[0] );
+			SerializeXMLToFile( fileName, obj, Type.EmptyTypes );
 		}
 
 		public static void SerializeXMLToFile( string fileName, object obj, Type[] extraTypes )
 		{
-			XmlSerializer animalSerializer = GetSerializer( obj.GetType(), extraTypes );
+			XmlSerializer serializer = GetSerializer( obj.GetType(), extraTypes );
 
-			System.IO.TextWriter Tw = new StreamWriter( fileName );
+			System.IO.TextWriter writer = new StreamWriter( fileName );
 			try
 			{
-				animalSerializer.Serialize( Tw, obj );
+				serializer.Serialize( writer, obj );
 			}
 			finally
 			{
-				Tw.Close();
+				writer.Close();
 			}
 		}
 	}
