@@ -15,13 +15,13 @@ namespace MailNotification.InTheHand
 		public string Address
 		{
 			get { return address; }
-			set { address = (value); }
+			set { address = value; }
 		}
 
 		public string Name
 		{
 			get { return name; }
-			set { name = (value); }
+			set { name = value; }
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace Quadarix.MailNotification.Wrappers.InTheHand
 		{
 			get
 			{
-				if ((this.message.ItemId.Value is int))
+				if (this.message.ItemId.Value is int)
 				{
 					return message.ItemId.ToString();
 				}

@@ -18,7 +18,6 @@ namespace Quadarix.MailNotification.Wrappers.InTheHand
 		{
 			session = new OutlookSession();
 			session.NewMail += session_NewMail;
-			return;
 		}
 
 		private void session_NewMail(object sender, NewMailEventArgs e)

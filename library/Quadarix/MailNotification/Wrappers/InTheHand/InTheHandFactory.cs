@@ -3,7 +3,6 @@ using global::Quadarix.MailNotification.Interfaces.Messages;
 using global::InTheHand.WindowsMobile.Forms;
 using global::InTheHand.WindowsMobile.PocketOutlook;
 using global::Quadarix.MailNotification.Interfaces;
-using Message = global::InTheHand.WindowsMobile.PocketOutlook.Message;
 using System.Collections.Generic;
 
 namespace Quadarix.MailNotification.Wrappers.InTheHand
@@ -16,13 +15,13 @@ namespace Quadarix.MailNotification.Wrappers.InTheHand
 
 		static public IMailMessage GetMessage(object sourceMessage, OutlookSession session)
 		{
-			if ((sourceMessage is EmailMessage))
+			if (sourceMessage is EmailMessage)
 			{
 				var emailMessage = sourceMessage as EmailMessage;
-				emailMessage = session.GetItemByItemId((emailMessage as Message).ItemId) as EmailMessage;
+				emailMessage = session.GetItemByItemId(emailMessage.ItemId) as EmailMessage;
 				return new InTheHandEmailMessage(emailMessage, session);
 			}
-			if ((sourceMessage is MmsMessage))
+			if (sourceMessage is MmsMessage)
 			{
 				return new InTheHandMMSMessage(sourceMessage as MmsMessage, session);
 			}
@@ -82,8 +81,7 @@ namespace Quadarix.MailNotification.Wrappers.InTheHand
 
 		static internal int IndexOfId(ItemId itemId, List<ItemId> itemIdList)
 		{
-			var index = default(int);
-			for (index = 0; index < itemIdList.Count; index++)
+			for (int index = 0; index < itemIdList.Count; index++)
 			{
 				if (CompareId(itemId, itemIdList[index]))
 				{
@@ -109,8 +107,7 @@ namespace Quadarix.MailNotification.Wrappers.InTheHand
 			{
 				return false;
 			}
-			var index = default(int);
-			for (index = 0; index < bytes1.Length; index = (index + 1))
+			for (int index = 0; index < bytes1.Length; index++)
 			{
 				if (bytes1[index] != bytes2[index])
 				{
