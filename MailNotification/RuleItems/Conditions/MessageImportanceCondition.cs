@@ -11,7 +11,7 @@ namespace Quadarix.MailNotification.RuleItems.Conditions
     [EditorAttribute(typeof(MessageImportanceEditor))]
     public class MessageImportanceCondition : Condition, IMessageImportanceRuleItem
     {
-        private Importance messageImportance = (Importance)(-1);
+        private Importance messageImportance = Importance.Unknown;
 
         #region IMessageImportanceRuleItem Members
 
@@ -31,7 +31,7 @@ namespace Quadarix.MailNotification.RuleItems.Conditions
 
         public override bool Evaluate(IMailMessage mailMessage, IFactory factory)
         {
-            return messageImportance != (Importance)(-1) && mailMessage.Importance.Equals(messageImportance);
+            return messageImportance != Importance.Unknown && mailMessage.Importance.Equals(messageImportance);
         }
 
         public override void GetDisplayText(out string start, out string link, out string end)
@@ -44,7 +44,7 @@ namespace Quadarix.MailNotification.RuleItems.Conditions
             {
                 start = d.Start;
 
-                if(messageImportance != (Importance)(-1))
+                if(messageImportance != Importance.Unknown)
                 {
                     link = messageImportance.ToString();
                 }
@@ -58,7 +58,7 @@ namespace Quadarix.MailNotification.RuleItems.Conditions
 
         public override bool ValidateItem()
         {
-            return !messageImportance.Equals((Importance)(-1));
+            return !messageImportance.Equals(Importance.Unknown);
         }
     }
 }
