@@ -33,7 +33,7 @@ namespace Quadarix.MailNotification
       FormManager.ReturnForm((Form)form);
     }
 
-    private static void DisplayRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    private static void DisplayRule(IEditRulesView form, Rule rule)
     {
       form.DisplayRules();
       form.DisplayRule(rule);
@@ -41,7 +41,7 @@ namespace Quadarix.MailNotification
 
     internal static void NewRule(IEditRulesView form)
     {
-      Quadarix.MailNotification.Interfaces.Rules.Rule rule = new Quadarix.MailNotification.Interfaces.Rules.Rule();
+      Rule rule = new Rule();
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.OK)
       {
@@ -51,35 +51,35 @@ namespace Quadarix.MailNotification
       FormManager.ReturnForm(wizard);
     }
 
-    internal static void MoveRuleUp(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void MoveRuleUp(IEditRulesView form, Rule rule)
     {
       form.RulesManager.Rules.Insert(form.CurrentSelectedIndex - 1, rule);
       form.RulesManager.Rules.RemoveAt(form.CurrentSelectedIndex + 1);
       DisplayRule(form, rule);
     }
 
-    internal static void MoveRuleToTop(EditRulesForm form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void MoveRuleToTop(EditRulesForm form, Rule rule)
     {
       form.RulesManager.Rules.Insert(0, rule);
       form.RulesManager.Rules.RemoveAt(form.CurrentSelectedIndex + 1);
       DisplayRule(form, rule);
     }
 
-    internal static void MoveRuleDown(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void MoveRuleDown(IEditRulesView form, Rule rule)
     {
       form.RulesManager.Rules.Insert(form.CurrentSelectedIndex + 2, rule);
       form.RulesManager.Rules.RemoveAt(form.CurrentSelectedIndex);
       DisplayRule(form, rule);
     }
 
-    internal static void MoveRuleToBottom(EditRulesForm form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void MoveRuleToBottom(EditRulesForm form, Rule rule)
     {
       form.RulesManager.Rules.Insert(form.RulesManager.Rules.Count, rule);
       form.RulesManager.Rules.RemoveAt(form.CurrentSelectedIndex);
       DisplayRule(form, rule);
     }
 
-    internal static void DeleteRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void DeleteRule(IEditRulesView form, Rule rule)
     {
       form.RulesManager.Rules.Remove(rule);
       form.DisplayRules();
@@ -97,7 +97,7 @@ namespace Quadarix.MailNotification
       }
     }
 
-    internal static void RenameRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void RenameRule(IEditRulesView form, Rule rule)
     {
       MailNotificationUtils utils = new MailNotificationUtils();
       if (utils.RenameRule(rule, form.RulesManager))
@@ -106,9 +106,9 @@ namespace Quadarix.MailNotification
       }
     }
 
-    internal static void CopyRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void CopyRule(IEditRulesView form, Rule rule)
     {
-      rule = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
+      rule = (Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Rule), GetRuleItemTypes(form.RulesManager));
       rule.Name += a.l("IAAtACAAQwBvAHAAeQA=");
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.OK)
@@ -119,10 +119,10 @@ namespace Quadarix.MailNotification
       FormManager.ReturnForm(wizard);
     }
 
-    internal static void EditRule(IEditRulesView form, Quadarix.MailNotification.Interfaces.Rules.Rule rule)
+    internal static void EditRule(IEditRulesView form, Rule rule)
     {
       Cursor.Current = Cursors.WaitCursor;
-      Quadarix.MailNotification.Interfaces.Rules.Rule backup = (Quadarix.MailNotification.Interfaces.Rules.Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Quadarix.MailNotification.Interfaces.Rules.Rule), GetRuleItemTypes(form.RulesManager));
+      Rule backup = (Rule)XMLUtils.DeserializeXmlFromString(XMLUtils.SerializeXMLToString(rule, GetRuleItemTypes(form.RulesManager)), typeof(Rule), GetRuleItemTypes(form.RulesManager));
       int index = form.RulesManager.Rules.IndexOf(rule);
       RuleWizardForm wizard = (RuleWizardForm)FormManager.GetForm(typeof(RuleWizardForm), new object[] { rule, form.RulesManager });
       if (FormManager.ShowForm(wizard) == DialogResult.Cancel)
